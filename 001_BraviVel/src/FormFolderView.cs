@@ -8,7 +8,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-
+using SOTE;
 
 using BraviVel.AmazonS3;
 using BraviVel.SdkLib;
@@ -589,8 +589,8 @@ namespace BraviVel
 			// does not open on it.
 			if (lvFolder.SelectedItems.Count != 0 && lvFolder.SelectedItems[0] != null)
 			{
-				WebDavFile file = lvFolder.SelectedItems[0].Tag as WebDavFile;
-				if (file == null)
+				WebDavFile tagged = lvFolder.SelectedItems[0].Tag as WebDavFile;
+				if (tagged == null)
 				{
 					//it is a ..
 					e.Cancel = true;

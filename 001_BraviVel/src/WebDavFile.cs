@@ -400,6 +400,7 @@ namespace BraviVel
                                 System.Diagnostics.Trace.Write(ss);
                             }
                         } while (sun > 0);
+                        resp2.Close();
                     }
 					// The folder's own href sets the prefix length to strip from each child. One
 					// extra char is added when it lacks a trailing "/", so that separator is
@@ -456,6 +457,7 @@ namespace BraviVel
 							foundPropertyHandler(foundFile);
 					}
 				}
+				resp.Close();
 			}
 			catch (Exception exc)
 			{

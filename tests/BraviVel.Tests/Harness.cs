@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BraviVel;
+using TallanorAgent;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BraviVel.Tests
+{
+    /// <summary>
+    /// One agent stand-in for the whole run, serving a fresh copy of the sample drive.
+    /// </summary>
+    internal static class Drive
+    {
+        public static string Root;
+        public static string Bin;
+        private static Agent agent;
+
+        public static void Start()
+        {
+            if (agent != null)
+            {
+                return;
+            }
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(repo, "stubs/sample")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+            }
+            string temp = Path.Combine(Path.GetTempPath(), "bravivel-tests-" + Guid.NewGuid().ToString("N"));
+            Root = Path.Combine(temp, "drive");
+            Copy(Path.Combine(repo, "stubs/sample"), Root);
+
+            // The user's folders and the desktop's opener live under the run's own folder.
+            Environment.SetEnvironmentVariable("HOME", Path.Combine(temp, "home"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(temp, "home/.config"));
+            Directory.CreateDirectory(Path.Combine(temp, "home"));
+            Bin = Path.Combine(temp, "bin");
+            Directory.CreateDirectory(Bin);
+            Environment.SetEnvironmentVariable("PATH", Bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("S3_STUB_ROOT", Path.Combine(Root, "S3"));
+            Environment.SetEnvironmentVariable("AZURE_STUB_ROOT", Path.Combine(Root, "Azure"));
+
+            agent = new Agent(Path.Combine(Root, "agent.xml"));
+            agent.Start();
+            WebDavClient.GetSysInfo();
+            WebDavClient.GetVdirList();
+            WebDavClient.GetSafeCardList();
+        }
+
+        public static string Local(string drivePath)
+        {
+            return Path.Combine(Root, drivePath.TrimStart('/'));
+        }
+
+        private static void Copy(string source, string target)
+        {
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(source))
+            {
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(source))
+            {
+                Copy(dir, Path.Combine(target, Path.GetFileName(dir)));
+            }
+        }
+    }
+
+    internal delegate bool Condition();
+
+    internal delegate void FormHandler(Form form);
+
+    /// <summary>
+    /// Runs a test body on its own UI thread and drives the forms it opens.
+    /// </summary>
+    internal static class Ui
+    {
+        public static void Run(ThreadStart body)
+        {
+            Drive.Start();
+            Exception error = null;
+            Thread thread = new Thread(delegate()
+            {
+                try
+                {
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    body();
+                }
+                catch (Exception x)
+                {
+                    error = x;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        /// <summary>
+        /// Pumps messages until the condition holds; fails after ten seconds.
+        /// </summary>
+        public static void WaitFor(Condition condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Once a modal form whose type name or caption is given opens, hands it to the handler.
+        /// </summary>
+        public static void Answer(string name, FormHandler handler)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Visible && (form.GetType().Name == name || form.Text == name))
+                    {
+                        timer.Stop();
+                        handler(form);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+    }
+}
