@@ -66,7 +66,7 @@ namespace BraviVel
         /// <summary>
         /// The body is desc followed by one line per entry, each ended by '\n'. For example, "up"
         /// with {"a","b"} gives "up\na\nb\n". Non-string entries append nothing but still add a
-        /// line break. The response is not read, and errors are only traced.
+        /// line break. Errors are only traced.
         /// </summary>
         public static void ScheduleUploadDownload(string desc, Array fileList)
         {
@@ -100,6 +100,7 @@ namespace BraviVel
                 Stream strmRequest = req.GetRequestStream();
                 strmRequest.Write(utf8Str, 0, utf8Str.Length);
                 strmRequest.Close();
+                req.GetResponse().Close();
             }
             catch (Exception exc)
             {

@@ -35,10 +35,8 @@ namespace BraviVel.Tests
             Root = Path.Combine(temp, "drive");
             Copy(Path.Combine(repo, "stubs/sample"), Root);
 
-            // The user's folders and the desktop's opener live under the run's own folder.
-            Environment.SetEnvironmentVariable("HOME", Path.Combine(temp, "home"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(temp, "home/.config"));
-            Directory.CreateDirectory(Path.Combine(temp, "home"));
+            // The desktop's opener is the run's own (see Opener).
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             Bin = Path.Combine(temp, "bin");
             Directory.CreateDirectory(Bin);
             Environment.SetEnvironmentVariable("PATH", Bin + ":" + Environment.GetEnvironmentVariable("PATH"));
@@ -50,6 +48,31 @@ namespace BraviVel.Tests
             WebDavClient.GetSysInfo();
             WebDavClient.GetVdirList();
             WebDavClient.GetSafeCardList();
+        }
+
+        /// <summary>
+        /// The desktop's opener for this run: a script with the given body, the file as "$1".
+        /// </summary>
+        public static void Opener(string script)
+        {
+            string path = Path.Combine(Bin, "xdg-open");
+            File.WriteAllText(path, "#!/bin/sh\n" + script + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + path).WaitForExit();
+        }
+
+        /// <summary>
+        /// The file's text, empty while it is missing or being written.
+        /// </summary>
+        public static string Text(string path)
+        {
+            try
+            {
+                return File.ReadAllText(path);
+            }
+            catch (IOException)
+            {
+                return "";
+            }
         }
 
         public static string Local(string drivePath)
@@ -80,25 +103,46 @@ namespace BraviVel.Tests
     /// </summary>
     internal static class Ui
     {
+        private static Thread thread;
+        private static ThreadStart work;
+        private static Exception error;
+        private static AutoResetEvent workReady = new AutoResetEvent(false);
+        private static AutoResetEvent workDone = new AutoResetEvent(false);
+
+        /// <summary>
+        /// Mono's Windows Forms keeps to the first thread that used it, so every test body runs
+        /// on the same UI thread.
+        /// </summary>
         public static void Run(ThreadStart body)
         {
             Drive.Start();
-            Exception error = null;
-            Thread thread = new Thread(delegate()
+            if (thread == null)
             {
-                try
+                thread = new Thread(delegate()
                 {
                     SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                    body();
-                }
-                catch (Exception x)
-                {
-                    error = x;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    while (true)
+                    {
+                        workReady.WaitOne();
+                        try
+                        {
+                            work();
+                        }
+                        catch (Exception x)
+                        {
+                            error = x;
+                        }
+                        workDone.Set();
+                    }
+                });
+                thread.IsBackground = true;
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+            }
+            error = null;
+            work = body;
+            workReady.Set();
+            Assert.True(workDone.WaitOne(TimeSpan.FromSeconds(60)), "the UI thread is stuck");
             if (error != null)
             {
                 throw new Exception(error.Message, error);
@@ -149,6 +193,38 @@ namespace BraviVel.Tests
         public static object Call(object target, string name, params object[] args)
         {
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+    }
+}
+
+namespace BraviVel.Tests
+{
+    internal static class Views
+    {
+        public static FormFolderView Open(string folder)
+        {
+            FormFolderView view = new FormFolderView();
+            view.Show();
+            view.currentFolder = folder;
+            return view;
+        }
+
+        public static string Names(ListView list)
+        {
+            string[] names = new string[list.Items.Count];
+            for (int i = 0; i < names.Length; i++)
+            {
+                names[i] = list.Items[i].Text;
+            }
+            return String.Join(",", names);
+        }
+
+        public static void Select(ListView list, string name)
+        {
+            foreach (ListViewItem item in list.Items)
+            {
+                item.Selected = item.Text == name;
+            }
         }
     }
 }
