@@ -13,6 +13,7 @@ namespace BraviVel
         public int ItemInQueue;
         public int ItemCompleted;
         public int CustomCount1;
+        internal bool cancelRequested;
 
         public BackgroundTask()
         {
@@ -104,7 +105,7 @@ namespace BraviVel
             {
                 status = "Error: " + e.Error.Message;
             }
-            else if (((BackgroundTask)sender).CancellationPending)
+            else if (e.Cancelled || ((BackgroundTask)sender).cancelRequested)
             {
                 status = "Cancelled";
             }
@@ -115,7 +116,9 @@ namespace BraviVel
         {
             foreach (ListViewItem row in this.lvTasks.SelectedItems)
             {
-                ((BackgroundTask)row.Tag).CancelAsync();
+                BackgroundTask task = (BackgroundTask)row.Tag;
+                task.cancelRequested = true;
+                task.CancelAsync();
             }
         }
 

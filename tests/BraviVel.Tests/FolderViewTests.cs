@@ -139,9 +139,10 @@ namespace BraviVel.Tests
                 FormFolderView view = Views.Open("/Documents");
                 string status = null;
                 view.StatusChange += delegate(string s) { status = s; };
+                string local = Path.Combine(Downloader.GetWorkingDir(), "notes.txt");
+                File.Delete(local + ".release");
                 Views.Select(view.lvFolder, "notes.txt");
                 Click(view, "lvFolder_DoubleClick");
-                string local = Path.Combine(Downloader.GetWorkingDir(), "notes.txt");
                 Ui.WaitFor(delegate { return Drive.Text(local).EndsWith("changed\n"); });
                 Assert.Equal("Downloading ... (100%)", status);
 
