@@ -1,0 +1,146 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using BraviVel.Azure;
+using BraviVel.SdkLib;
+using Microsoft.WindowsAzure;
+using Microsoft.WindowsAzure.StorageClient;
+using Xunit;
+
+namespace BraviVel.Tests
+{
+    public class AzureTests
+    {
+        private static ListView Policies(PolicyDialog dlg)
+        {
+            return (ListView)Ui.Field(dlg, "lvPolicies");
+        }
+
+        private static void Add(PolicyDialog dlg, string name, bool write)
+        {
+            dlg.txtName.Text = name;
+            dlg.cbWrite.Checked = write;
+            Ui.Call(dlg, "btnAdd_Click", dlg, EventArgs.Empty);
+        }
+
+        private static string UrlOf(PolicyDialog dlg, string name)
+        {
+            Views.Select(Policies(dlg), name);
+            return dlg.txtUrl.Text;
+        }
+
+        /// <summary>
+        /// Opens Share With on the path and hands its dialog to the handler.
+        /// </summary>
+        private static void ShareWith(string path, bool isFolder, FormHandler handler)
+        {
+            Ui.Answer("PolicyDialog", delegate(Form f)
+            {
+                handler(f);
+                f.Close();
+            });
+            AzureObject.CreateAzureObjectFunc(path, isFolder).HandleShareWithContextMenu(null);
+        }
+
+        [Fact]
+        public void ContainerPoliciesAreStoredAndSignTheContainersAddress()
+        {
+            Ui.Run(delegate
+            {
+                ShareWith("/Azure/public", true, delegate(Form f)
+                {
+                    PolicyDialog dlg = (PolicyDialog)f;
+                    Add(dlg, "readers", false);
+                    Add(dlg, "writers", true);
+                    Assert.Equal("readers,writers", Views.Names(Policies(dlg)));
+                    Views.Select(Policies(dlg), "readers");
+                    Ui.Call(dlg, "btnRemove_Click", dlg, EventArgs.Empty);
+                });
+                string url = null;
+                ShareWith("/Azure/public", true, delegate(Form f)
+                {
+                    PolicyDialog dlg = (PolicyDialog)f;
+                    Assert.Equal("writers", Views.Names(Policies(dlg)));
+                    Assert.Equal("rw", Policies(dlg).Items[0].SubItems[1].Text);
+                    url = UrlOf(dlg, "writers");
+                });
+                Assert.StartsWith("https://sampleaccount.blob.core.windows.net/public?sr=c&si=writers&sig=", url);
+            });
+        }
+
+        [Fact]
+        public void BlobPolicyGivesTheBlobsAddress()
+        {
+            Ui.Run(delegate
+            {
+                string url = null;
+                ShareWith("/Azure/public/hello.txt", false, delegate(Form f)
+                {
+                    Add((PolicyDialog)f, "blob-readers", false);
+                    url = UrlOf((PolicyDialog)f, "blob-readers");
+                });
+                Assert.StartsWith("https://sampleaccount.blob.core.windows.net/public/hello.txt?sr=b&si=blob-readers&sig=", url);
+            });
+        }
+
+        [Fact]
+        public void MissingCredentialsOrContainerShowTheirError()
+        {
+            Ui.Run(delegate
+            {
+                string error = null;
+                ShareWith("/Azure/nosuch", true, delegate(Form f) { error = ((PolicyDialog)f).lblError.Text; });
+                Assert.Equal("The specified container does not exist.", error);
+
+                DataRow vdir = WebDavClient.VdirsTable.Rows.Add("NoKeys", "Azure", "none");
+                try
+                {
+                    bool told = false;
+                    Ui.Answer("Share With", delegate(Form f) { told = true; f.DialogResult = DialogResult.OK; });
+                    AzureObject.CreateAzureObjectFunc("/NoKeys/container", true).HandleShareWithContextMenu(null);
+                    Assert.True(told);
+                }
+                finally
+                {
+                    WebDavClient.VdirsTable.Rows.Remove(vdir);
+                }
+            });
+        }
+
+        [Fact]
+        public void ClaimsContainersAndBlobsButNotVirtualFolders()
+        {
+            Drive.Start();
+            CloudObject container = AzureObject.CreateAzureObjectFunc("/Azure/public", true);
+            Assert.True(container.ShowShareWithContextMenu());
+            Assert.False(container.ShowAccessControlContextMenu());
+            Assert.NotNull(AzureObject.CreateAzureObjectFunc("/Azure/public/sub/hello.txt", false));
+            Assert.Null(AzureObject.CreateAzureObjectFunc("/Azure/public/sub", true));
+            Assert.Null(AzureObject.CreateAzureObjectFunc("/Azure", true));
+            Assert.Null(AzureObject.CreateAzureObjectFunc("/S3/sample-bucket", true));
+        }
+
+        [Fact]
+        public void SignatureChangesWithTheKeyAndThePolicyName()
+        {
+            Ui.Run(delegate
+            {
+                string[] urls = new string[3];
+                string[] keys = new string[] { "a2V5LW9uZQ==", "a2V5LXR3bw==", "a2V5LW9uZQ==" };
+                for (int i = 0; i < 3; i++)
+                {
+                    CloudBlobContainer container = new CloudStorageAccount(new StorageCredentialsAccountAndKey("sampleaccount", keys[i]), true).CreateCloudBlobClient().GetContainerReference("public");
+                    PolicyDialog dlg = new PolicyDialog(container, null, PolicyType.ContainerPolicy);
+                    dlg.Show();
+                    Add(dlg, "signed", false);
+                    Add(dlg, "other", false);
+                    urls[i] = UrlOf(dlg, i == 2 ? "other" : "signed");
+                    dlg.Close();
+                }
+                string sig = urls[0].Substring(urls[0].IndexOf("sig="));
+                Assert.NotEqual(sig, urls[1].Substring(urls[1].IndexOf("sig=")));
+                Assert.NotEqual(sig, urls[2].Substring(urls[2].IndexOf("sig=")));
+            });
+        }
+    }
+}
