@@ -41,11 +41,12 @@ namespace SOTE
 
         /// <summary>
         /// wParam points at the two item paths (each a pointer to a UTF-16 string, or zero);
-        /// lParam is the event. A message with no structure carries no notification.
+        /// lParam is the event. Mono sends its own mouse-enter message under the same number,
+        /// with button flags in wParam: a value below 64K is no address, so no notification.
         /// </summary>
         public void NotificationReceipt(IntPtr wParam, IntPtr lParam)
         {
-            if (wParam == IntPtr.Zero)
+            if (wParam.ToInt64() < 0x10000)
             {
                 return;
             }
