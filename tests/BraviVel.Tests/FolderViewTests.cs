@@ -29,7 +29,12 @@ namespace BraviVel.Tests
                 Assert.Equal("..,plan.txt", Views.Names(view.lvFolder));
 
                 Control breadCrumb = (Control)Ui.Field(view, "breadCrumb1");
-                Assert.Equal("My Tallanor Drive,>,Documents,>,Projects", String.Join(",", Array.ConvertAll<Control, string>(new Control[] { breadCrumb.Controls[0], breadCrumb.Controls[1], breadCrumb.Controls[2], breadCrumb.Controls[3], breadCrumb.Controls[4] }, delegate(Control c) { return c.Text; })));
+                string crumbs = "";
+                foreach (Control crumb in breadCrumb.Controls)
+                {
+                    crumbs += crumb.Text + ",";
+                }
+                Assert.Equal("My Tallanor Drive,>,Documents,>,Projects,", crumbs);
                 Ui.Call(breadCrumb.Controls[2], "OnLinkClicked", new LinkLabelLinkClickedEventArgs(((LinkLabel)breadCrumb.Controls[2]).Links[0]));
                 Assert.Equal("/Documents", view.currentFolder);
 
