@@ -43,10 +43,11 @@ namespace BraviVel.Tests
         public void MoveRenamesToTheDestination()
         {
             Drive.Start();
+            Directory.CreateDirectory(Drive.Local("/Documents/Moved"));
             File.WriteAllText(Drive.Local("/Documents/move me.txt"), "m");
-            new WebDavClient().Move("/Documents/move me.txt", "/Documents/Projects/moved \u00e9.txt");
+            new WebDavClient().Move("/Documents/move me.txt", "/Documents/Moved/moved \u00e9.txt");
             Assert.False(File.Exists(Drive.Local("/Documents/move me.txt")));
-            Assert.Equal("m", File.ReadAllText(Drive.Local("/Documents/Projects/moved \u00e9.txt")));
+            Assert.Equal("m", File.ReadAllText(Drive.Local("/Documents/Moved/moved \u00e9.txt")));
         }
 
         [Fact]

@@ -47,7 +47,8 @@ namespace BraviVel.Tests
         {
             Ui.Run(delegate
             {
-                ShareWith("/Azure/public", true, delegate(Form f)
+                System.IO.Directory.CreateDirectory(Drive.Local("/Azure/team"));
+                ShareWith("/Azure/team", true, delegate(Form f)
                 {
                     PolicyDialog dlg = (PolicyDialog)f;
                     Add(dlg, "readers", false);
@@ -57,14 +58,14 @@ namespace BraviVel.Tests
                     Ui.Call(dlg, "btnRemove_Click", dlg, EventArgs.Empty);
                 });
                 string url = null;
-                ShareWith("/Azure/public", true, delegate(Form f)
+                ShareWith("/Azure/team", true, delegate(Form f)
                 {
                     PolicyDialog dlg = (PolicyDialog)f;
                     Assert.Equal("writers", Views.Names(Policies(dlg)));
                     Assert.Equal("rw", Policies(dlg).Items[0].SubItems[1].Text);
                     url = UrlOf(dlg, "writers");
                 });
-                Assert.StartsWith("https://sampleaccount.blob.core.windows.net/public?sr=c&si=writers&sig=", url);
+                Assert.StartsWith("https://sampleaccount.blob.core.windows.net/team?sr=c&si=writers&sig=", url);
             });
         }
 
@@ -125,11 +126,12 @@ namespace BraviVel.Tests
         {
             Ui.Run(delegate
             {
+                System.IO.Directory.CreateDirectory(Drive.Local("/Azure/signing"));
                 string[] urls = new string[3];
                 string[] keys = new string[] { "a2V5LW9uZQ==", "a2V5LXR3bw==", "a2V5LW9uZQ==" };
                 for (int i = 0; i < 3; i++)
                 {
-                    CloudBlobContainer container = new CloudStorageAccount(new StorageCredentialsAccountAndKey("sampleaccount", keys[i]), true).CreateCloudBlobClient().GetContainerReference("public");
+                    CloudBlobContainer container = new CloudStorageAccount(new StorageCredentialsAccountAndKey("sampleaccount", keys[i]), true).CreateCloudBlobClient().GetContainerReference("signing");
                     PolicyDialog dlg = new PolicyDialog(container, null, PolicyType.ContainerPolicy);
                     dlg.Show();
                     Add(dlg, "signed", false);

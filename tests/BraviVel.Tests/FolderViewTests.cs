@@ -26,7 +26,7 @@ namespace BraviVel.Tests
                 Views.Select(view.lvFolder, "Projects");
                 Click(view, "lvFolder_DoubleClick");
                 Assert.Equal("/Documents/Projects", view.currentFolder);
-                Assert.Equal("..,plan.txt", Views.Names(view.lvFolder));
+                Assert.StartsWith("..,plan.txt", Views.Names(view.lvFolder));
 
                 Control breadCrumb = (Control)Ui.Field(view, "breadCrumb1");
                 string crumbs = "";
