@@ -74,13 +74,15 @@ namespace BraviVel
 
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.Done(e.Error.Message);
+                return;
+            }
+
             Process process;
             try
             {
-                if (e.Error != null)
-                {
-                    throw e.Error;
-                }
                 this.downloadedHash = HashFile(this.localPath);
                 process = OpenFile(this.localPath);
             }

@@ -13,7 +13,6 @@ namespace BraviVel.SdkLib
         /// </summary>
         public delegate CloudObject CreateCloudObjectFunc(string path, bool isFolder);
 
-        public string LogicalPath;
         public bool isFolder;
         /// <summary>
         /// The bucket or container, null for the vdir itself.
@@ -36,7 +35,6 @@ namespace BraviVel.SdkLib
                 return false;
             }
 
-            this.LogicalPath = path;
             this.isFolder = isFolder;
             this.SafeCardId = WebDavClient.LookUpSCID(parts[0]);
             if (parts.Length > 1)
