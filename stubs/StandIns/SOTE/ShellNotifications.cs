@@ -1,9 +1,7 @@
 // Stand-in for SOTE's ShellNotifications, which registers for Windows shell change notifications.
-// Only the Windows shell sends them, so registering does nothing here; the queue that the program
-// fills from its window messages and polls is kept for real.
+// Only the Windows shell sends them and nothing registers for them here, so no message that
+// arrives is one (under Mono the same number is its own mouse-enter message): the queue stays empty.
 using System;
-using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 namespace SOTE
 {
@@ -27,8 +25,6 @@ namespace SOTE
             SHCNE_UPDATEDIR = 0x00001000
         }
 
-        private Queue<NotifyInfos> queue = new Queue<NotifyInfos>();
-
         public bool RegisterChangeNotify(IntPtr hWnd, CSIDL folder, bool recursive)
         {
             return false;
@@ -40,39 +36,18 @@ namespace SOTE
         }
 
         /// <summary>
-        /// wParam points at the two item paths (each a pointer to a UTF-16 string, or zero);
-        /// lParam is the event. Mono sends its own mouse-enter message under the same number,
-        /// with button flags in wParam: a value below 64K is no address, so no notification.
+        /// No message is a shell notification here, so none is read or queued.
         /// </summary>
         public void NotificationReceipt(IntPtr wParam, IntPtr lParam)
         {
-            if (wParam.ToInt64() < 0x10000)
-            {
-                return;
-            }
-            NotifyInfos info = new NotifyInfos();
-            info.Notification = (SHCNE)lParam.ToInt32();
-            info.Item1 = Marshal.PtrToStringUni(Marshal.ReadIntPtr(wParam, 0));
-            info.Item2 = Marshal.PtrToStringUni(Marshal.ReadIntPtr(wParam, IntPtr.Size));
-            lock (this.queue)
-            {
-                this.queue.Enqueue(info);
-            }
         }
 
         /// <summary>
-        /// An empty queue gives a NotifyInfos whose Item1 is null.
+        /// The queue is always empty: a NotifyInfos whose Item1 is null.
         /// </summary>
         public NotifyInfos DequeueNotify()
         {
-            lock (this.queue)
-            {
-                if (this.queue.Count == 0)
-                {
-                    return new NotifyInfos();
-                }
-                return this.queue.Dequeue();
-            }
+            return new NotifyInfos();
         }
     }
 }
