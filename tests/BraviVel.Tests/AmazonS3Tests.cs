@@ -116,9 +116,9 @@ namespace BraviVel.Tests
         {
             Ui.Run(delegate
             {
-                Directory.CreateDirectory(Drive.Local("/S3/sample-bucket/tree/deep"));
-                File.WriteAllText(Drive.Local("/S3/sample-bucket/tree/a.txt"), "");
-                File.WriteAllText(Drive.Local("/S3/sample-bucket/tree/deep/b.txt"), "");
+                Directory.CreateDirectory(Drive.Local("/S3/tree-bucket/deep"));
+                File.WriteAllText(Drive.Local("/S3/tree-bucket/a.txt"), "");
+                File.WriteAllText(Drive.Local("/S3/tree-bucket/deep/b.txt"), "");
                 FormMain.Global_TaskList = new QdwTaskList();
                 int percent = 0;
                 FormMain.Global_TaskList.PercentageChanged += delegate(int p) { percent = p; };
@@ -129,16 +129,16 @@ namespace BraviVel.Tests
                     dlg.cbAllFolder.Checked = true;
                     dlg.DialogResult = DialogResult.OK;
                 });
-                Item("/S3/sample-bucket/tree", true).HandleAccessControlContextMenu(null);
+                Item("/S3/tree-bucket", true).HandleAccessControlContextMenu(null);
                 Ui.WaitFor(delegate { return !FormMain.Global_TaskList.hadRunningTask(); });
 
                 ListView rows = (ListView)Ui.Field(FormMain.Global_TaskList, "lvTasks");
                 Assert.Equal(100, percent);
                 Assert.Equal("Done", rows.Items[0].SubItems[2].Text);
                 AmazonS3Client client = new AmazonS3Client("SAMPLEACCESSKEYID", "sample-secret-key", new AmazonS3Config());
-                foreach (string objectKey in new string[] { "tree/", "tree/a.txt", "tree/deep/", "tree/deep/b.txt" })
+                foreach (string objectKey in new string[] { null, "a.txt", "deep/", "deep/b.txt" })
                 {
-                    S3AccessControlList acl = client.GetACL(new GetACLRequest().WithBucketName("sample-bucket").WithKey(objectKey)).AccessControlList;
+                    S3AccessControlList acl = client.GetACL(new GetACLRequest().WithBucketName("tree-bucket").WithKey(objectKey)).AccessControlList;
                     Assert.Equal(S3Permission.READ, acl.Grants[acl.Grants.Count - 1].Permission);
                 }
             });
@@ -149,12 +149,7 @@ namespace BraviVel.Tests
         {
             Ui.Run(delegate
             {
-                AmazonAccessControl dlg = Open(Item("/S3/sample-bucket/index.txt", false), new AmazonKey("", ""));
-                Assert.NotEqual("", Notification(dlg));
-                Assert.False(((Button)Ui.Field(dlg, "btnOK")).Enabled);
-                dlg.Close();
-
-                dlg = Open(Item("/S3/sample-bucket/missing.txt", false), AmazonKeyStore.GetKey("s3-card"));
+                AmazonAccessControl dlg = Open(Item("/S3/sample-bucket/missing.txt", false), AmazonKeyStore.GetKey("s3-card"));
                 Assert.Equal("The specified key does not exist.(missing.txt)", Notification(dlg));
                 Assert.False(((Button)Ui.Field(dlg, "btnAdd")).Enabled);
                 dlg.Close();

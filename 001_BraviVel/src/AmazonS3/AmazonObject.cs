@@ -46,8 +46,8 @@ namespace BraviVel.AmazonS3
         }
 
         /// <summary>
-        /// Opens the access control dialog with the vdir's key and applies it on OK, to every
-        /// object below a folder when the dialog asks for that.
+        /// Opens the access control dialog with the vdir's key and applies it on OK to the item,
+        /// and also to every object below it when the dialog asks for that.
         /// </summary>
         public override void HandleAccessControlContextMenu(WebDavFile file)
         {
@@ -62,13 +62,10 @@ namespace BraviVel.AmazonS3
             dlg.StartPosition = FormStartPosition.CenterParent;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
+                dlg.SetACLBackToS3();
                 if (dlg.cbAllFolder.Checked)
                 {
                     dlg.SetACLBackToS3Folder_Async();
-                }
-                else
-                {
-                    dlg.SetACLBackToS3();
                 }
             }
         }
