@@ -71,10 +71,6 @@ namespace BraviVel
             {
                 qspDrive.Text = WebDavClient.siDriveLetter;
             }
-            else
-            {
-                qspDrive.Visible = false;
-            }
 
 
             // The static reference lets other classes queue tasks without a FormMain instance.

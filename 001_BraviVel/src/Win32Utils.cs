@@ -10,7 +10,6 @@ namespace BraviVel
     /// </summary>
     public static class Win32Utils
     {
-        public const int CmdMount = 6024;
         public const int CmdAboutBox = 6025;
         public const int CmdFeedback = 6026;
         public const int CmdTaskManager = 6027;

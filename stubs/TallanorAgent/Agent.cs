@@ -51,11 +51,6 @@ namespace TallanorAgent
             thread.Start();
         }
 
-        public void Stop()
-        {
-            this.listener.Close();
-        }
-
         private void Listen()
         {
             while (true)

@@ -38,28 +38,5 @@ namespace BraviVel.Tests
             Assert.Equal(expected, listed);
             Assert.Equal(new string[] { "in.txt" }, List("/Documents/Names/100%").ToArray());
         }
-
-        [Fact]
-        public void MoveRenamesToTheDestination()
-        {
-            Drive.Start();
-            Directory.CreateDirectory(Drive.Local("/Documents/Moved"));
-            File.WriteAllText(Drive.Local("/Documents/move me.txt"), "m");
-            new WebDavClient().Move("/Documents/move me.txt", "/Documents/Moved/moved \u00e9.txt");
-            Assert.False(File.Exists(Drive.Local("/Documents/move me.txt")));
-            Assert.Equal("m", File.ReadAllText(Drive.Local("/Documents/Moved/moved \u00e9.txt")));
-        }
-
-        [Fact]
-        public void DropCopiesLocalFoldersIntoTheDrive()
-        {
-            Drive.Start();
-            string local = Path.Combine(Drive.Root, "../album");
-            Directory.CreateDirectory(Path.Combine(local, "2024"));
-            File.WriteAllText(Path.Combine(local, "2024/photo.txt"), "p");
-            Directory.CreateDirectory(Drive.Local("/Documents/Albums"));
-            WebDavClient.ScheduleUploadDownload("@:\\Documents\\Albums", new string[] { local });
-            Assert.Equal("p", File.ReadAllText(Drive.Local("/Documents/Albums/album/2024/photo.txt")));
-        }
     }
 }

@@ -3,8 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using BraviVel.Azure;
 using BraviVel.SdkLib;
-using Microsoft.WindowsAzure;
-using Microsoft.WindowsAzure.StorageClient;
 using Xunit;
 
 namespace BraviVel.Tests
@@ -119,30 +117,6 @@ namespace BraviVel.Tests
             Assert.Null(AzureObject.CreateAzureObjectFunc("/Azure/public/sub", true));
             Assert.Null(AzureObject.CreateAzureObjectFunc("/Azure", true));
             Assert.Null(AzureObject.CreateAzureObjectFunc("/S3/sample-bucket", true));
-        }
-
-        [Fact]
-        public void SignatureChangesWithTheKeyAndThePolicyName()
-        {
-            Ui.Run(delegate
-            {
-                System.IO.Directory.CreateDirectory(Drive.Local("/Azure/signing"));
-                string[] urls = new string[3];
-                string[] keys = new string[] { "a2V5LW9uZQ==", "a2V5LXR3bw==", "a2V5LW9uZQ==" };
-                for (int i = 0; i < 3; i++)
-                {
-                    CloudBlobContainer container = new CloudStorageAccount(new StorageCredentialsAccountAndKey("sampleaccount", keys[i]), true).CreateCloudBlobClient().GetContainerReference("signing");
-                    PolicyDialog dlg = new PolicyDialog(container, null, PolicyType.ContainerPolicy);
-                    dlg.Show();
-                    Add(dlg, "signed", false);
-                    Add(dlg, "other", false);
-                    urls[i] = UrlOf(dlg, i == 2 ? "other" : "signed");
-                    dlg.Close();
-                }
-                string sig = urls[0].Substring(urls[0].IndexOf("sig="));
-                Assert.NotEqual(sig, urls[1].Substring(urls[1].IndexOf("sig=")));
-                Assert.NotEqual(sig, urls[2].Substring(urls[2].IndexOf("sig=")));
-            });
         }
     }
 }

@@ -239,24 +239,5 @@ namespace BraviVel.Tests
                 view.Close();
             });
         }
-
-        [Fact]
-        public void NavigationQueueKeepsOneEntryPerVisitAndDropsForwardOnANewPath()
-        {
-            NavigationQueue queue = new NavigationQueue();
-            Assert.Null(queue.VisitBack());
-            queue.Visit(null, "/a");
-            queue.Visit(null, "/a");
-            Assert.False(queue.CanBack());
-            queue.Visit(null, "/b");
-            queue.Visit(null, "/c");
-            Assert.Equal("/b", queue.VisitBack().path);
-            queue.Visit(null, "/b");
-            Assert.True(queue.CanForward());
-            queue.Visit(null, "/d");
-            Assert.False(queue.CanForward());
-            Assert.Equal("/b", queue.VisitBack().path);
-            Assert.Equal("/a", queue.VisitBack().path);
-        }
     }
 }

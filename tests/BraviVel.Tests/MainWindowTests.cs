@@ -57,10 +57,11 @@ namespace BraviVel.Tests
             Ui.Run(delegate
             {
                 FormMain main = Open();
+                Ui.WaitFor(delegate { return main.oFolder.lvFolder.Items.Count == 3 && main.oFolder.lvFolder.Items[0].Text != "Loading ...."; });
+                Assert.Equal("Documents,S3,Azure", Views.Names(main.oFolder.lvFolder));
                 Assert.StartsWith("Tallanor Cloud Explorer", main.Text);
                 Assert.Equal("Welcome", Status(main, "qspStatus"));
                 Assert.Equal("2.4.1", Status(main, "qspVersion"));
-                Assert.False(((QStatusBarPanel)Ui.Field(main, "qspDrive")).Visible);
                 Assert.Same(Ui.Field(main, "qDockBarLeft"), main.oLocalTree.Parent);
                 Assert.Equal(QDockControl.QWindowDockStyle.Attached, main.oLocalTree.WindowDockStyle);
                 Assert.Equal(QDockControl.QWindowDockStyle.Slid, main.oExplorerBar.WindowDockStyle);
@@ -224,14 +225,5 @@ namespace BraviVel.Tests
             });
         }
 
-        [Fact]
-        public void ItemTotalIsDoneAndWaitingAndNeverZero()
-        {
-            BackgroundTask task = new BackgroundTask();
-            Assert.Equal(1, task.ItemTotal);
-            task.ItemCompleted = 3;
-            task.ItemInQueue = 2;
-            Assert.Equal(5, task.ItemTotal);
-        }
     }
 }

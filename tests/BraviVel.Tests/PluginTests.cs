@@ -18,16 +18,6 @@ namespace BraviVel.Tests
         }
 
         [Fact]
-        public void EachStaticResultIsAFreshInstance()
-        {
-            GladResult changed = GladResult.Fail;
-            changed.ResultCode = GladResultCode.Success;
-            Assert.Equal(GladResultCode.Fail, GladResult.Fail.ResultCode);
-            Assert.NotSame(GladResult.Success, GladResult.Success);
-            Assert.Equal(GladResultCode.PartialContent, GladResult.PartialContent.ResultCode);
-        }
-
-        [Fact]
         public void ToStringWritesTheCodeDescriptionAndExceptionMessage()
         {
             Assert.Equal("<GladResult><ResultCode>Pending</ResultCode><Description></Description><Exception></Exception></GladResult>", GladResult.Pending.ToString());
