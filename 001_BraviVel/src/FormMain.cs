@@ -340,11 +340,13 @@ namespace BraviVel
             else
             {
                 NotifyInfos ni = this.Notifications.DequeueNotify();
-                // A notification is passed to the folder view only if its Item1 is not null.
-                if (ni.Item1 != null)
+                // Each queued notification is passed to the folder view, until one with a null
+                // Item1 shows the queue empty.
+                while (ni.Item1 != null)
                 {
                     oFolder.ProcessShellNotification(ni);
                     System.Diagnostics.Trace.WriteLine(string.Format("{0} {1} {2}", ni.Notification.ToString(), ni.Item1, ni.Item2));
+                    ni = this.Notifications.DequeueNotify();
                 }
             } 
 

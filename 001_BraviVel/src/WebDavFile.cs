@@ -97,9 +97,10 @@ namespace BraviVel
 
                 req.ContentLength = utf8Str.Length;
 
-                Stream strmRequest = req.GetRequestStream();
-                strmRequest.Write(utf8Str, 0, utf8Str.Length);
-                strmRequest.Close();
+                using (Stream strmRequest = req.GetRequestStream())
+                {
+                    strmRequest.Write(utf8Str, 0, utf8Str.Length);
+                }
                 req.GetResponse().Close();
             }
             catch (Exception exc)
@@ -351,6 +352,7 @@ namespace BraviVel
 			if (folder == null)
 				return;
 			
+			HttpWebResponse resp = null;
 			try
 			{
 				string sURI = UrlEncodeUri(folder, true);
@@ -358,7 +360,7 @@ namespace BraviVel
 				HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(sURI);
 				req.Method = "PROPFIND";
 				req.Headers["depth"] = "1";
-				HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
+				resp = (HttpWebResponse)req.GetResponse();
 				Stream strm = resp.GetResponseStream();
 
 				XmlTextReader r = new XmlTextReader(strm);
@@ -458,11 +460,16 @@ namespace BraviVel
 							foundPropertyHandler(foundFile);
 					}
 				}
-				resp.Close();
 			}
 			catch (Exception exc)
 			{
 				System.Diagnostics.Trace.WriteLine(exc.Message);
+			}
+			finally
+			{
+				// Closing the response also closes the stream that the reader reads.
+				if (resp != null)
+					resp.Close();
 			}
 		}
 

@@ -119,6 +119,10 @@ namespace BraviVel.Tests
                 Directory.CreateDirectory(Drive.Local("/S3/tree-bucket/deep"));
                 File.WriteAllText(Drive.Local("/S3/tree-bucket/a.txt"), "");
                 File.WriteAllText(Drive.Local("/S3/tree-bucket/deep/b.txt"), "");
+                for (int i = 0; i < 1000; i++)
+                {
+                    File.WriteAllText(Drive.Local("/S3/tree-bucket/deep/f" + i.ToString("000") + ".txt"), "");
+                }
                 FormMain.Global_TaskList = new QdwTaskList();
                 int percent = 0;
                 FormMain.Global_TaskList.PercentageChanged += delegate(int p) { percent = p; };
@@ -136,7 +140,7 @@ namespace BraviVel.Tests
                 Assert.Equal(100, percent);
                 Assert.Equal("Done", rows.Items[0].SubItems[2].Text);
                 AmazonS3Client client = new AmazonS3Client("SAMPLEACCESSKEYID", "sample-secret-key", new AmazonS3Config());
-                foreach (string objectKey in new string[] { null, "a.txt", "deep/", "deep/b.txt" })
+                foreach (string objectKey in new string[] { null, "a.txt", "deep/", "deep/b.txt", "deep/f999.txt" })
                 {
                     S3AccessControlList acl = client.GetACL(new GetACLRequest().WithBucketName("tree-bucket").WithKey(objectKey)).AccessControlList;
                     Assert.Equal(S3Permission.READ, acl.Grants[acl.Grants.Count - 1].Permission);

@@ -624,7 +624,7 @@ namespace BraviVel.AmazonS3
             }
         }
 
-        public void SetS3ACLForKey(String ReqKey, S3AccessControlList ACL)
+        public bool SetS3ACLForKey(String ReqKey, S3AccessControlList ACL)
         {
             try
             {
@@ -640,7 +640,25 @@ namespace BraviVel.AmazonS3
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine(ex.Message);
+                return false;
             }
+            return true;
+        }
+
+        /// <summary>
+        /// S3 returns at most 1000 keys a call; the pages that follow start after NextMarker.
+        /// </summary>
+        private Amazon.S3.Model.ListObjectsResponse ListAllObjects(Amazon.S3.Model.ListObjectsRequest request)
+        {
+            Amazon.S3.Model.ListObjectsResponse all = client.ListObjects(request);
+            Amazon.S3.Model.ListObjectsResponse page = all;
+            while (page.IsTruncated)
+            {
+                page = client.ListObjects(request.WithMarker(page.NextMarker));
+                all.S3Objects.AddRange(page.S3Objects);
+                all.CommonPrefixes.AddRange(page.CommonPrefixes);
+            }
+            return all;
         }
 
         //cascade change
@@ -686,7 +704,7 @@ namespace BraviVel.AmazonS3
                         diskObjects.WithPrefix(rootKey);
                     }
 
-                    Amazon.S3.Model.ListObjectsResponse response = client.ListObjects(diskObjects);
+                    Amazon.S3.Model.ListObjectsResponse response = ListAllObjects(diskObjects);
 
                     int testCounter = 0;
 
@@ -698,9 +716,8 @@ namespace BraviVel.AmazonS3
                         }
 
                         String objKey = obj.Key;
-                        SetS3ACLForKey(objKey, ACL);
-
-                        task.CustomCount1++;
+                        if (SetS3ACLForKey(objKey, ACL))
+                            task.CustomCount1++;
                         testCounter++;
 
                         if (testCounter % 5 == 0)

@@ -222,6 +222,8 @@ namespace Amazon.S3
             AddKeys(this.BucketPath(request.BucketName), "", keys);
             keys.Sort(StringComparer.Ordinal);
 
+            // Like S3, a call returns at most 1000 keys and common prefixes, in key order, each
+            // after the request's marker; a cut-off listing is truncated and names its last entry.
             string prefix = request.Prefix == null ? "" : request.Prefix;
             ListObjectsResponse response = new ListObjectsResponse();
             foreach (string key in keys)
@@ -231,6 +233,16 @@ namespace Amazon.S3
                     continue;
                 }
                 int n = String.IsNullOrEmpty(request.Delimiter) ? -1 : key.IndexOf(request.Delimiter, prefix.Length, StringComparison.Ordinal);
+                string entry = n < 0 ? key : key.Substring(0, n + request.Delimiter.Length);
+                if ((request.Marker != null && String.CompareOrdinal(entry, request.Marker) <= 0) || entry == response.NextMarker)
+                {
+                    continue;
+                }
+                if (response.S3Objects.Count + response.CommonPrefixes.Count == 1000)
+                {
+                    response.IsTruncated = true;
+                    break;
+                }
                 if (n < 0)
                 {
                     S3Object o = new S3Object();
@@ -239,12 +251,13 @@ namespace Amazon.S3
                 }
                 else
                 {
-                    string common = key.Substring(0, n + request.Delimiter.Length);
-                    if (!response.CommonPrefixes.Contains(common))
-                    {
-                        response.CommonPrefixes.Add(common);
-                    }
+                    response.CommonPrefixes.Add(entry);
                 }
+                response.NextMarker = entry;
+            }
+            if (!response.IsTruncated)
+            {
+                response.NextMarker = null;
             }
             return response;
         }

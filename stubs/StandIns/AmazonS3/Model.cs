@@ -170,6 +170,7 @@ namespace Amazon.S3.Model
         public string BucketName;
         public string Prefix;
         public string Delimiter;
+        public string Marker;
 
         public ListObjectsRequest WithBucketName(string bucketName)
         {
@@ -188,11 +189,19 @@ namespace Amazon.S3.Model
             this.Delimiter = delimiter;
             return this;
         }
+
+        public ListObjectsRequest WithMarker(string marker)
+        {
+            this.Marker = marker;
+            return this;
+        }
     }
 
     public class ListObjectsResponse
     {
         public List<S3Object> S3Objects = new List<S3Object>();
         public List<string> CommonPrefixes = new List<string>();
+        public bool IsTruncated;
+        public string NextMarker;
     }
 }
