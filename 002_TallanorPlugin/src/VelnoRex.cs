@@ -202,11 +202,11 @@ namespace Tallanor.Plugin
 
         FileAttributes m_Attributes = FileAttributes.Normal;
         /// <summary>
-        /// DateTime.Now is local time, so a node built from a name alone carries local clock values
-        /// in these UTC-named fields until a caller sets them.
+        /// A node built from a name alone carries the time it was built in these fields until a caller
+        /// sets them.
         /// </summary>
-        DateTime m_CreationTimeUtc = DateTime.Now;
-        DateTime m_LastWriteTimeUtc = DateTime.Now;
+        DateTime m_CreationTimeUtc = DateTime.UtcNow;
+        DateTime m_LastWriteTimeUtc = DateTime.UtcNow;
 
         public GladNodeInfo(string name)
         {
@@ -495,8 +495,8 @@ namespace Tallanor.Plugin
         }
 
         /// <summary>
-        /// The description and exception message are inserted unescaped, so a '&lt;' or '&amp;' in
-        /// them yields text that is not well-formed XML.
+        /// The description and exception message are escaped, so a '&lt;' or '&amp;' in them keeps
+        /// the text well-formed XML.
         /// </summary>
         public override string ToString()
         {
@@ -506,7 +506,7 @@ namespace Tallanor.Plugin
 
             if(m_Description != null)
             {
-                strBuilder.AppendFormat("<Description>{0}</Description>", m_Description);
+                strBuilder.AppendFormat("<Description>{0}</Description>", System.Security.SecurityElement.Escape(m_Description));
             }
             else
             {
@@ -516,7 +516,7 @@ namespace Tallanor.Plugin
             if(m_LastException != null)
             {
                 // Only the exception message is written; its type and stack trace are dropped.
-                strBuilder.AppendFormat("<Exception>{0}</Exception></GladResult>", m_LastException.Message);
+                strBuilder.AppendFormat("<Exception>{0}</Exception></GladResult>", System.Security.SecurityElement.Escape(m_LastException.Message));
             }
             else
             {
