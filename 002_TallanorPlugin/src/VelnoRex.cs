@@ -202,8 +202,8 @@ namespace Tallanor.Plugin
 
         FileAttributes m_Attributes = FileAttributes.Normal;
         /// <summary>
-        /// A node built from a name alone carries the time it was built in these fields until a caller
-        /// sets them.
+        /// A node built from a name alone carries the time it was built in these fields until a
+        /// caller sets them.
         /// </summary>
         DateTime m_CreationTimeUtc = DateTime.UtcNow;
         DateTime m_LastWriteTimeUtc = DateTime.UtcNow;
