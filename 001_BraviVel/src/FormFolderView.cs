@@ -184,7 +184,7 @@ namespace BraviVel
 					return;
 				}
 
-				Downloader downloader = new Downloader(currentFolder + "/" + file.Name);
+				Downloader downloader = new Downloader(this.GetLogicalPath(file.Name));
 
 				if (downloader.IsGood())
 				{
@@ -308,7 +308,7 @@ namespace BraviVel
 			if (result == DialogResult.OK)
 			{
 				string folderName = dlg.txtName.Text;
-				this.client.MkCol(this.currentFolder + "/" + folderName);
+				this.client.MkCol(this.GetLogicalPath(folderName));
 				this.AsyncRefreshFolder();
 			}
 		}
@@ -368,7 +368,7 @@ namespace BraviVel
 				// Empty or unchanged names send no move request.
 				if (newName != null && newName.Length != 0 && newName != origName)
 				{
-					client.Move(this.currentFolder + "/" + origName, this.currentFolder + "/" + newName);
+					client.Move(this.GetLogicalPath(origName), this.GetLogicalPath(newName));
 					this.AsyncRefreshFolder();
 				}
 			}
@@ -388,7 +388,7 @@ namespace BraviVel
 			// Only Yes deletes; No and Cancel both abort.
 			if (res == DialogResult.Yes)
 			{
-				client.Delete(this.currentFolder + "/" + strFilename);
+				client.Delete(this.GetLogicalPath(strFilename));
 				this.AsyncRefreshFolder();
 			}
 		}
