@@ -137,7 +137,7 @@ namespace BraviVel.AmazonS3
         /// <summary>
         /// Gives the grantee column twice the width of each permission column.
         /// </summary>
-        public void SplitEvently()
+        public void SplitEvenly()
         {
             int width = this.listView.ClientSize.Width / (Permissions.Length + 2);
             for (int i = 0; i < this.listView.Columns.Count; i++)

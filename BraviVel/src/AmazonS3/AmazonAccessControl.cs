@@ -495,7 +495,7 @@ namespace BraviVel.AmazonS3
                 return;
             }
 
-            access.SplitEvently();
+            access.SplitEvenly();
 
             Amazon.S3.Model.S3AccessControlList rootACL = initACL.AccessControlList;
 
@@ -504,24 +504,19 @@ namespace BraviVel.AmazonS3
 
             access.owner = rootACL.Owner; //Add owner to control
 
-            Amazon.S3.Model.S3Grantee s3gantee = new Amazon.S3.Model.S3Grantee();
-            s3gantee.WithCanonicalUser(rootACL.Owner.Id, rootACL.Owner.DisplayName);
+            Amazon.S3.Model.S3Grantee ownerGrantee = new Amazon.S3.Model.S3Grantee();
+            ownerGrantee.WithCanonicalUser(rootACL.Owner.Id, rootACL.Owner.DisplayName);
 
             //sometimes result is sophisticated, so we reset the control once again
             access.listView.Enabled = true;
             access.listView.Items.Clear();
-            access.AddGrant(s3gantee, Amazon.S3.Model.S3Permission.NONE);
+            access.AddGrant(ownerGrantee, Amazon.S3.Model.S3Permission.NONE);
             access.AddGrant(Amazon.S3.Model.S3Grantee.AuthenticatedUserGroup, Amazon.S3.Model.S3Permission.NONE);
             access.AddGrant(Amazon.S3.Model.S3Grantee.AllUserGroup, Amazon.S3.Model.S3Permission.NONE);
 
-            List<Amazon.S3.Model.S3Grant> grants2 = rootACL.Grants;
-
-            foreach (Amazon.S3.Model.S3Grant g in grants2)
+            foreach (Amazon.S3.Model.S3Grant g in rootACL.Grants)
             {
-                Amazon.S3.Model.S3Grantee gantee = g.Grantee;
-                Amazon.S3.Model.S3Permission permission = g.Permission;
-
-                access.AddGrant(gantee, permission);
+                access.AddGrant(g.Grantee, g.Permission);
             }
 
         }
@@ -664,8 +659,8 @@ namespace BraviVel.AmazonS3
         //cascade change
         public void SetACLBackToS3Folder_Async()
         {
-            BackgroundTask IAsyncResult = FormMain.Global_TaskList.CreateAsyncWorker(   new DoWorkEventHandler(aclworker_DoWork), "SetACL", this._ao.AmazonUrl);
-            IAsyncResult.RunWorkerAsync();
+            BackgroundTask task = FormMain.Global_TaskList.CreateAsyncWorker(new DoWorkEventHandler(aclworker_DoWork), "SetACL", this._ao.AmazonUrl);
+            task.RunWorkerAsync();
         }
 
         private void aclworker_DoWork(object sender, DoWorkEventArgs e)
@@ -695,18 +690,18 @@ namespace BraviVel.AmazonS3
 
                 try
                 {
-                    Amazon.S3.Model.ListObjectsRequest diskObjects = new Amazon.S3.Model.ListObjectsRequest();
-                    diskObjects.WithBucketName(_ao.AmazonBucketRawName).WithDelimiter("/");
+                    Amazon.S3.Model.ListObjectsRequest listRequest = new Amazon.S3.Model.ListObjectsRequest();
+                    listRequest.WithBucketName(_ao.AmazonBucketRawName).WithDelimiter("/");
 
                     //don't not include null or "" to Prefix, or Aws S3 client will throw a not found
                     if (!String.IsNullOrEmpty(rootKey))
                     {
-                        diskObjects.WithPrefix(rootKey);
+                        listRequest.WithPrefix(rootKey);
                     }
 
-                    Amazon.S3.Model.ListObjectsResponse response = ListAllObjects(diskObjects);
+                    Amazon.S3.Model.ListObjectsResponse response = ListAllObjects(listRequest);
 
-                    int testCounter = 0;
+                    int objectCount = 0;
 
                     foreach (Amazon.S3.Model.S3Object obj in response.S3Objects)
                     {
@@ -715,12 +710,11 @@ namespace BraviVel.AmazonS3
                             break;
                         }
 
-                        String objKey = obj.Key;
-                        if (SetS3ACLForKey(objKey, ACL))
+                        if (SetS3ACLForKey(obj.Key, ACL))
                             task.CustomCount1++;
-                        testCounter++;
+                        objectCount++;
 
-                        if (testCounter % 5 == 0)
+                        if (objectCount % 5 == 0)
                         {
                             if (task != null)
                                 task.ReportProgress(100 * task.ItemCompleted / task.ItemTotal, string.Format("{0}/{1} folders - ({2} ACLs set)", task.ItemCompleted, task.ItemTotal, task.CustomCount1));
