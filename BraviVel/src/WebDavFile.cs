@@ -87,7 +87,7 @@ namespace BraviVel
                 string data = sb.ToString();
                 byte[] utf8Str = Encoding.UTF8.GetBytes(data);
 
-                string schedUrl = "http://localhost:9678/schedule/drop";
+                string schedUrl = MasterHostUrl + "schedule/drop";
                 
                 HttpWebRequest req = (HttpWebRequest) HttpWebRequest.Create(schedUrl);
                 
@@ -122,8 +122,6 @@ namespace BraviVel
 				HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(sURI);
 				req.Method = "MKCOL";
 				HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-
-				Stream strm = resp.GetResponseStream();
 				resp.Close();
 			}
 			catch (Exception exc)
@@ -141,8 +139,6 @@ namespace BraviVel
 				HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(sURI);
 				req.Method = "DELETE";
 				HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-
-				Stream strm = resp.GetResponseStream();
 				resp.Close();
 			}
 			catch (Exception exc)
@@ -151,20 +147,18 @@ namespace BraviVel
 			}
 		}
 
-		public void Move(string srcPath, string descPath)
+		public void Move(string srcPath, string destPath)
 		{
 			try
 			{
 				string srcUrl  = UrlEncodeUri(srcPath, true);
-				string destUrl = UrlEncodeUri(descPath, true);
+				string destUrl = UrlEncodeUri(destPath, true);
 
 				HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(srcUrl);
 				req.Method = "MOVE";
 				// Destination is the fully encoded absolute URL under the same host base.
 				req.Headers.Add("Destination", destUrl);
 				HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-
-				Stream strm = resp.GetResponseStream();
 				resp.Close();
 			}
 			catch (Exception exc)
@@ -323,18 +317,13 @@ namespace BraviVel
             char[] a = new char[utf8Bytes.Length];
             for (int ix = 0; ix < utf8Bytes.Length; ix++)
                 a[ix]   = (char) utf8Bytes[ix];
-            string utf8Str = new string (a);
-
-            utf8Str = WOSUrlEncodeUTF8(utf8Str);
-            return utf8Str;
+            return WOSUrlEncodeUTF8(new string(a));
         }
 
         public string GetFile(string file)
 		{
 			if (file == null)
 				return null;
-
-			string tempPath = Path.GetTempPath();
 
 			try
 			{
@@ -393,16 +382,16 @@ namespace BraviVel
                         HttpWebResponse resp2 = (HttpWebResponse)req2.GetResponse();
                         Stream s = resp2.GetResponseStream();
                         byte[] buffer = new byte[4096];
-                        int sun = 0;
+                        int bytesRead = 0;
 
                         do {
-                            sun = s.Read(buffer, 0, 4096);
-                            if (sun > 0)
+                            bytesRead = s.Read(buffer, 0, buffer.Length);
+                            if (bytesRead > 0)
                             {
-                                string ss = System.Text.Encoding.UTF8.GetString(buffer, 0, sun);
+                                string ss = System.Text.Encoding.UTF8.GetString(buffer, 0, bytesRead);
                                 System.Diagnostics.Trace.Write(ss);
                             }
-                        } while (sun > 0);
+                        } while (bytesRead > 0);
                         resp2.Close();
                     }
 					// The folder's own href sets the prefix length to strip from each child. One
@@ -505,8 +494,7 @@ namespace BraviVel
             if (! added)
                 sb.Append("/");
 
-            string sURI = sb.ToString();
-            return sURI;
+            return sb.ToString();
         }
 
         public static void GetVdirList()
@@ -585,8 +573,7 @@ namespace BraviVel
 
                 if (name == vname)
                 {
-                    string spid = dr["SPId"] as string;
-                    return spid;
+                    return dr["SPId"] as string;
                 }
             }
 
@@ -607,8 +594,7 @@ namespace BraviVel
 
                 if (name == vname)
                 {
-                    string scid = dr["SafeCardId"] as string;
-                    return scid;
+                    return dr["SafeCardId"] as string;
                 }
             }
             return null;
