@@ -113,7 +113,7 @@ namespace BraviVel
 				// The designer image under "folder" is removed first so that the key maps only to
 				// the system icon.
 				imageList1.Images.RemoveByKey("folder");
-				imageList1.Images.Add("folder", (Image)folderSmall.ToBitmap());
+				imageList1.Images.Add("folder", folderSmall.ToBitmap());
 			}
 
 			// This placeholder stays until the first navigation clears the list.
@@ -248,7 +248,7 @@ namespace BraviVel
 
 				if (this.ProgressChanged != null)
 				{
-					ProgressChangedEventArgs ePCE = new ProgressChangedEventArgs((int)e.ProgressPercentage, null);
+					ProgressChangedEventArgs ePCE = new ProgressChangedEventArgs(e.ProgressPercentage, null);
 					this.ProgressChanged(this, ePCE);
 				}
 
@@ -421,13 +421,13 @@ namespace BraviVel
 			// The "@:" prefix marks paths inside this drive, as built in lvFolder_ItemDrag:
 			// "/docs/a" becomes "@:\docs\a". If any dropped item carries it, the whole drop is
 			// refused.
-			string targetLogicalPath = "@:" + this.currentFolder.Replace('/', '\\');
+			string targetLogicalPath = WebDavClient.cDriveLetter + this.currentFolder.Replace('/', '\\');
 
 			//check if the Drag and drop is on the same location
 			foreach (object obj in this.clipData.fileList)
 			{
 				string str = obj as string;
-				if (str != null && str.StartsWith("@:"))
+				if (str != null && str.StartsWith(WebDavClient.cDriveLetter))
 				{
 					this.StatusChange("Drag and Drop in the same location");
 					return;
@@ -452,7 +452,7 @@ namespace BraviVel
 				string filename = lvItem.Text;
 				filename = this.GetLogicalPath(filename);
 
-				filename = "@:" + filename.Replace('/', '\\');
+				filename = WebDavClient.cDriveLetter + filename.Replace('/', '\\');
 				vals[index] = filename;
 				index++;
 			}
@@ -665,7 +665,7 @@ namespace BraviVel
 
 			DlgWebUrl dlg = new DlgWebUrl(urlInfo);
 			dlg.StartPosition = FormStartPosition.CenterParent;
-			DialogResult result = dlg.ShowDialog();
+			dlg.ShowDialog();
 		}
 
 		private void advancedSharingToolStripMenuItem_Click(object sender, EventArgs e)

@@ -40,7 +40,6 @@ namespace BraviVel
 
             SetStatus("Welcome");
 
-            string manufacturer = Rebranding.Manufacturer;
             if (Rebranding.IsRebranded)
             {
                 this.Text = "Side-By-Side Explorer";
@@ -157,10 +156,8 @@ namespace BraviVel
 
             if (Rebranding.IsRebranded)
             {
-                string manufacturer = Rebranding.Manufacturer;
-                string driveName = Rebranding.DriveName;
-                this.oFolder.Text = driveName;
-                this.qspTallanor.Text = manufacturer;
+                this.oFolder.Text = Rebranding.DriveName;
+                this.qspTallanor.Text = Rebranding.Manufacturer;
             }
 
             Application.UseWaitCursor = true;
@@ -214,7 +211,6 @@ namespace BraviVel
             // The position is read before redocking. A split is done only when the tree moves
             // between a side bar and a top or bottom bar.
             QDockPosition position = this.oLocalTree.DockPosition;
-            QMenuItem MenuItemUsed = e.MenuItem;
 
             if (e.MenuItem == this.qMenuItemDockRight)
             {
@@ -449,7 +445,6 @@ namespace BraviVel
         private void FormMain_Resize(object sender, EventArgs e)
         {
             SplitEvenly();
-            FormWindowState ws = this.WindowState;
         }
 
         private void FormMain_KeyUp(object sender, KeyEventArgs e)
