@@ -116,34 +116,34 @@ namespace BraviVel
             return html;
         }
 
-        public static string TrimToToolTipString(string hdnNodeValue)
+        public static string TrimToToolTipString(string nodeValue)
         {
-            if (hdnNodeValue == null)
+            if (nodeValue == null)
                 return "";
 
-            hdnNodeValue = StripHtmlMultipleSpaces(hdnNodeValue);
+            nodeValue = StripHtmlMultipleSpaces(nodeValue);
 
             // Tooltips are capped at 100 characters plus " ...", so they are at most 104
             // characters long.
-            if (hdnNodeValue.Length > 100)
-                hdnNodeValue = hdnNodeValue.Substring(0, 100) + " ...";
+            if (nodeValue.Length > 100)
+                nodeValue = nodeValue.Substring(0, 100) + " ...";
 
-            return hdnNodeValue;
+            return nodeValue;
         }
 
-        public static string TrimToTextString(string hdnNodeValue)
+        public static string TrimToTextString(string nodeValue)
         {
-            if (hdnNodeValue == null)
+            if (nodeValue == null)
                 return "";
 
-            hdnNodeValue = StripHtmlMultipleSpaces(hdnNodeValue);
+            nodeValue = StripHtmlMultipleSpaces(nodeValue);
 
             // Node labels are capped at 50 characters plus " ...", so they are at most 54
             // characters long.
-            if (hdnNodeValue.Length > 50)
-                hdnNodeValue = hdnNodeValue.Substring(0, 50) + " ...";
+            if (nodeValue.Length > 50)
+                nodeValue = nodeValue.Substring(0, 50) + " ...";
 
-            return hdnNodeValue;
+            return nodeValue;
         }
 
         private void AddField(TreeNode Parent, string Value, string Name, int imageindex)
